@@ -64,11 +64,7 @@ public class GameTests
 	{
 		Hero hero = Play.Level ();
 		Timer timer = Play.Get<Timer> ("GameLogic");
-		var enemy = new GameObject ("Enemy");
-		Receiver receiver = enemy.AddComponent<Receiver> ();
-		enemy.AddComponent<Rigidbody2D> ().isKinematic = true;
-		enemy.AddComponent<BoxCollider2D> ();
-		enemy.transform.position = new Vector3 (25, 3);
+		Receiver receiver = Play.Box ("Enemy", new Vector3 (25, 3), false, true).AddComponent<Receiver> ();
 		hero.transform.position = GameObject.Find ("WinTrigger").transform.position;
 		Play.Frames (2);
 		float stoppedAt = timer.timeInSeconds;

@@ -75,12 +75,8 @@ public class HeroTests
 		Engine.Frame ();
 		Assert.Equal (Hero.AttackActive.DownSlash, hero.currentAttack);
 
-		var enemy = new GameObject ("Enemy");
-		Receiver owner = enemy.AddComponent<Receiver> ();
-		var attackTrigger = new GameObject ("AttackTrigger");
-		attackTrigger.AddComponent<BoxCollider2D> ().isTrigger = true;
-		attackTrigger.transform.position = hero.transform.position;
-		attackTrigger.transform.parent = enemy.transform;
+		Receiver owner = new GameObject ("Enemy").AddComponent<Receiver> ();
+		Play.Box ("AttackTrigger", hero.transform.position, true).transform.parent = owner.transform;
 		Play.Frames (3);
 		Assert.Equal (2, owner.attacks);
 	}
@@ -171,9 +167,7 @@ public class HeroTests
 
 		// Layers 10 and 12 are a pair that PlayerControl ignores: no pickup.
 		hero.gameObject.layer = 10;
-		GameObject pickup = new GameObject ("shuriken_collectible") { layer = 12 };
-		pickup.AddComponent<BoxCollider2D> ().isTrigger = true;
-		pickup.transform.position = hero.transform.position;
+		Play.Box ("shuriken_collectible", hero.transform.position, true).layer = 12;
 		Play.Frames (2);
 		Assert.Equal (3, hero.shurikens);
 	}
@@ -224,10 +218,9 @@ public class HeroTests
 		Checkpoint first = GameObject.Find ("Checkpoint").GetComponent<Checkpoint> ();
 		hero.transform.position = first.transform.position;
 		Engine.Frame ();
-		var second = new GameObject ("Checkpoint 2").AddComponent<Checkpoint> ();
-		second.gameObject.AddComponent<BoxCollider2D> ().isTrigger = true;
+		var second = Play.Box ("Checkpoint 2", new Vector3 (-3, 1.5f), true).AddComponent<Checkpoint> ();
 		second.enabled = false;
-		second.transform.position = hero.transform.position = new Vector3 (-3, 1.5f);
+		hero.transform.position = second.transform.position;
 		Play.Frames (2);
 		Assert.Same (first, hero.getCheckpoint ());
 	}

@@ -30,6 +30,17 @@ public static class Play
 		Engine.Release (button);
 	}
 
+	/// <summary>A new object at the position with a box collider and, where asked, a body that does not fall.</summary>
+	public static GameObject Box (string name, Vector3 position, bool trigger, bool body = false)
+	{
+		var go = new GameObject (name);
+		go.AddComponent<BoxCollider2D> ().isTrigger = trigger;
+		if (body)
+			go.AddComponent<Rigidbody2D> ().isKinematic = true;
+		go.transform.position = position;
+		return go;
+	}
+
 	public static T Get<T> (string name)
 	{
 		return GameObject.Find (name).GetComponent<T> ();

@@ -31,12 +31,7 @@ public class WorldTests
 		Assert.Null (GameObject.Find ("fallen rock"));
 		Assert.Null (GameObject.Find ("fallen star"));
 
-		var enemy = new GameObject ("Enemy");
-		enemy.AddComponent<Rigidbody2D> ().isKinematic = true;
-		var attackTrigger = new GameObject ("AttackTrigger");
-		attackTrigger.AddComponent<BoxCollider2D> ().isTrigger = true;
-		attackTrigger.transform.parent = enemy.transform;
-		enemy.transform.position = zone.transform.position;
+		Play.Box ("AttackTrigger", zone.transform.position, true, true);
 		Engine.Frame ();
 		Assert.True (zone.ah.earned);
 		Assert.Equal (2, zone.playerDeaths);
@@ -152,10 +147,7 @@ public class WorldTests
 		third.transform.position = new Vector3 (18, 10);
 		third.transform.parent = mover.transform.FindChild ("Targets");
 		// A "French" rider rides too.
-		var rider = new GameObject ("French soldier");
-		rider.AddComponent<Rigidbody2D> ().isKinematic = true;
-		rider.AddComponent<BoxCollider2D> ();
-		rider.transform.position = new Vector3 (18, 6.75f);
+		GameObject rider = Play.Box ("French soldier", new Vector3 (18, 6.75f), false, true);
 		Play.Frames (2);
 		Assert.Same (GameObject.Find ("parentTrigger").transform, rider.transform.parent);
 		rider.transform.position = new Vector3 (0, -50);

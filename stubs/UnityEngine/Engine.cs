@@ -46,10 +46,7 @@ namespace UnityEngine
 		/// <summary>Clears everything and builds the scene, as a fresh start of the game at that scene.</summary>
 		public static void Start (string scene)
 		{
-			objects.Clear ();
-			pending.Clear ();
 			destroyed.Clear ();
-			routines.Clear ();
 			drawn.Clear ();
 			gizmos.Clear ();
 			Physics2D.Reset ();
