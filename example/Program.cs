@@ -199,22 +199,24 @@ public static class Program
 	static readonly Dictionary<string, string> shown = new Dictionary<string, string> ();
 	static readonly HashSet<string> achievementsShown = new HashSet<string> ();
 
-	static void Show (string what, object value)
+	/// <summary>Prints the value where it changed; returns whether it did.</summary>
+	static bool Show (string what, object value)
 	{
 		string text = value == null ? "none" : value.ToString ();
 		string old;
 		if (shown.TryGetValue (what, out old) && old == text)
-			return;
+			return false;
 		shown [what] = text;
 		Console.WriteLine ("[" + Time.time.ToString ("0.00") + " s] " + what + ": " + text);
+		return true;
 	}
 
 	static void Frame ()
 	{
 		Engine.Frame ();
-		Show ("scene", Engine.loadedLevel);
 		GameObject logic = GameObject.Find ("GameLogic");
-		if (logic == null)
+		// A scene built at the end of this frame starts in the next one.
+		if (Show ("scene", Engine.loadedLevel) || logic == null)
 			return;
 		PlayerControl control = logic.GetComponent<PlayerControl> ();
 		Show ("score", logic.GetComponent<myGUI> ().score);
