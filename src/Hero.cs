@@ -78,6 +78,8 @@ public class Hero : Controllable
   
 	//Register for checkpoints
 	Checkpoint checkPoint;
+	//Where Hero respawns until a checkpoint is reached
+	Vector3 startPosition;
     public AudioSource rockHit;
     public override void AwakeIfActive ()
 	{
@@ -99,6 +101,7 @@ public class Hero : Controllable
 		// Assigns maxHp first through the chained assignment, then hp, so the Healthbar receives
 		// both.
 		hp = maxHp = startHP;
+		startPosition = transform.position;
 	}
 
 	public override void UpdateIfActive ()
@@ -322,8 +325,8 @@ public class Hero : Controllable
 		hp = maxHp;
 
         killer.playerDeaths++;
-		//Revert to last checkpoint
-		transform.position = checkPoint.gameObject.transform.position;
+		//Revert to last checkpoint, or to the start before any
+		transform.position = checkPoint != null ? checkPoint.gameObject.transform.position : startPosition;
 		
 		GetComponent<Collider2D> ().enabled = true;
         StartCoroutine(SubtractScore());

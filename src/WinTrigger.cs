@@ -46,8 +46,11 @@ public class WinTrigger : MonoBehaviour {
 	public void OnGUI() {
 		if(fadeOut) {
 			myGUI.DrawQuad(GameUtilities.fullScreen,white);
-			white.a+=fadeOutSpeed*Time.deltaTime;
-			cam.audio.volume-=0.012f*Time.deltaTime;
+			// OnGUI runs once per GUI event; the fade steps only on the frame's repaint.
+			if(Event.current.type==EventType.Repaint) {
+				white.a+=fadeOutSpeed*Time.deltaTime;
+				cam.audio.volume-=0.012f*Time.deltaTime;
+			}
 		}
 	}
 	public void Start() {

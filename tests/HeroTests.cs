@@ -138,6 +138,13 @@ public class HeroTests
 		Assert.Equal (1500, gui.score);
 		Play.Frames (10);
 		Assert.Equal (500, gui.score);
+
+		// Before any checkpoint, death respawns the hero where the level began.
+		hero = Play.Level ();
+		hero.transform.position = new Vector3 (3, 1.5f);
+		hero.TakeDamage (10, hero.transform.position);
+		Assert.Equal (new Vector3 (0, 1.5f), hero.transform.position);
+		Assert.Equal (1, hero.killer.playerDeaths);
 	}
 
 	[Fact]

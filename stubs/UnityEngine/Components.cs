@@ -138,6 +138,18 @@ namespace UnityEngine
 		public static GUIContent none = new GUIContent ();
 	}
 
+	public enum EventType
+	{
+		Repaint
+	}
+
+	/// <summary>The GUI event of the OnGUI call: the stand-in calls OnGUI once a frame, as its repaint.</summary>
+	public class Event
+	{
+		public static Event current = new Event ();
+		public EventType type = EventType.Repaint;
+	}
+
 	/// <summary>Records what is drawn in Engine.drawn; a button is pressed by the host's click inside it.</summary>
 	public static class GUI
 	{
