@@ -23,7 +23,7 @@ public class PlatformChain : MonoBehaviour
 	{
 		//Instantiate platforms
 		for (int i = 0; i <= numberOfPlatforms; i++) {
-			GameObject newPlatform = (GameObject)Instantiate (platform, transform.position + (float)i * Vector3.right * platform.renderer.bounds.size.x, transform.rotation);
+			GameObject newPlatform = (GameObject)Instantiate (platform, transform.position + i * Vector3.right * platform.renderer.bounds.size.x, transform.rotation);
 			//Parent
 			newPlatform.transform.parent = this.gameObject.transform;
 		}
@@ -36,8 +36,8 @@ public class PlatformChain : MonoBehaviour
 			BoxCollider2D group = this.GetComponent<BoxCollider2D> ();
 			// The collider is centred on the middle of the chain; with 4 extra tiles of width 2,
 			// the centre shifts 4 to the right and the size grows by 8.
-			group.center += ((float)numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x / 2).toVector2 ();
-			group.size = (platform.renderer.bounds.size + (float)numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x).toVector2 ();
+			group.center += (numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x / 2).toVector2 ();
+			group.size = (platform.renderer.bounds.size + numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x).toVector2 ();
 			group.sharedMaterial = physicsMaterial;
 			
 			//Disable and re-enable collider to apply the friction 
@@ -52,10 +52,10 @@ public class PlatformChain : MonoBehaviour
             //Do the same for 0 collider
             
 			BoxCollider2D group2 = noFrictionCollider.GetComponent<BoxCollider2D> ();
-			group2.center += ((float)numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x / 2).toVector2 ();
+			group2.center += (numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x / 2).toVector2 ();
 			// The friction-free collider is 0.1 wider and 0.1 shorter than the main one, so the
 			// hero slides against its sides instead of sticking.
-			group2.size = (platform.renderer.bounds.size + (float)numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x+Vector3.right*.1f-Vector3.up*.1f).toVector2 ();
+			group2.size = (platform.renderer.bounds.size + numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x+Vector3.right*.1f-Vector3.up*.1f).toVector2 ();
 			group2.sharedMaterial = noFrictionMaterial;
 
         group2.enabled = false;
@@ -74,12 +74,12 @@ public class PlatformChain : MonoBehaviour
                 bottom.collider.enabled = false;
                 bottom.transform.parent = this.transform;
 
-                bottom.transform.position = transform.position + (float)numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x / 2 + Vector3.down * baseYPosition;
+                bottom.transform.position = transform.position + numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x / 2 + Vector3.down * baseYPosition;
                 
                 
 				
                 // The base's depth component is dropped by toVector2, leaving z scale at 0.
-                bottom.transform.localScale = (platform.renderer.bounds.size + (float)numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x + Vector3.down * 14.8f).toVector2();
+                bottom.transform.localScale = (platform.renderer.bounds.size + numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x + Vector3.down * 14.8f).toVector2();
                 
                 bottom.renderer.material = platformBaseMaterial;
             }
@@ -94,7 +94,7 @@ public class PlatformChain : MonoBehaviour
 		if (!noGizmos) {
 			Gizmos.color = new Color (1, 1, 1, .5f);
 			// Draws the same area the chain collider covers.
-			Gizmos.DrawCube (transform.position + (float)numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x / 2, platform.renderer.bounds.size + (float)numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x);
+			Gizmos.DrawCube (transform.position + numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x / 2, platform.renderer.bounds.size + numberOfPlatforms * Vector3.right * platform.renderer.bounds.size.x);
 		}
 	}
 	
