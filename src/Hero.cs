@@ -425,7 +425,7 @@ public class Hero : Controllable
 			rockHead.GetChiev ();
             //Play Sound
             rockHit.Play();
-			TakeDamageGlobal (4f, c.transform.position);
+			TakeDamageGlobal (Rock.damage, c.transform.position);
             
 			StartCoroutine (ResetHitByRock ());
 		}

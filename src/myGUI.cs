@@ -52,7 +52,7 @@ public class myGUI : MonoBehaviour
 		GUI.depth = 10;
 		GUI.Label (scoreRect, score.ToString (), scoreStyle);
 
-		GUI.color = ColorFromRGBA (255, 255, 255, .5f);
+		GUI.color = standardColor;
 		GUI.DrawTexture (shurikenSymbolPos, shurikenTexture);
 		GUI.Label (shurikenTextPos, pc.GetProjectileCount ().ToString (), shurikenTextStyle);
 
@@ -197,8 +197,8 @@ public class myGUI : MonoBehaviour
 	void DrawChievs ()
 	{
 		for (int i = 0; i <= chievsOnDisplay - 1; i++) {
-			// Pop-ups stack downward in 48-pixel rows, matching achievementRect's height.
-			Rect pos = new Rect (achievementRect.x, 48 * i, achievementRect.width, achievementRect.height);
+			// Pop-ups stack downward in rows of achievementRect's height.
+			Rect pos = new Rect (achievementRect.x, achievementRect.height * i, achievementRect.width, achievementRect.height);
 			GUI.Label (pos, chievsDisplaying [i], achievementStyle);
 		}
 	}
