@@ -12,9 +12,6 @@ public class HeroAnimation : MonoBehaviour {
 	private Hero daddy;
 	public AudioClip[] sounds;
 
-	public HeroAnimation () {
-	}
-
 	public bool IsAllClear()
 	{
 		// Both slash animations must have reached progress 1.
