@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 to 11: HUD, achievements, level end and timer in example/'s level.</summary>
+/// <summary>HUD, achievements, level end and timer in example/'s level.</summary>
 public class GameTests
 {
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2 to 7: the hero in example/'s level, driven through PlayerControl with input.</summary>
+/// <summary>The hero in example/'s level, driven through PlayerControl with input.</summary>
 public class HeroTests
 {
 

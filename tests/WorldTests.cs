@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 12 to 16: kill zone, platforms, backgrounds and rocks.</summary>
+/// <summary>Kill zone, platforms, backgrounds and rocks.</summary>
 public class WorldTests
 {
 
