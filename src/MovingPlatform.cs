@@ -30,8 +30,7 @@ public class MovingPlatform : MonoBehaviour
 		
 		// Reparented to the platform so the trigger moves with it.
 		parentTrigger.transform.parent = platform.transform;
-		BoxCollider2D group = parentTrigger.GetComponent<BoxCollider2D> ();
-		group.center = new Vector2 (0, platform.renderer.bounds.size.y / 2);
+		parentBoxTrigger.center = new Vector2 (0, platform.renderer.bounds.size.y / 2);
 		
 		currentTarget = startTarget;
 		
